@@ -1,9 +1,8 @@
 namespace LanviLor.Forms2023
 {
-    using WelmeTixData;
-    using WelmeTixData.Print.Logger;
-    using WelmeTixInterfaces;
-    using WelmeTixInterfaces.Forms2023;
+    using FireFormData;
+    using FireFormInterfaces;
+    using FireFormInterfaces.Forms2023;
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;
@@ -57,22 +56,22 @@ namespace LanviLor.Forms2023
 
             foreach (var item in filtered)
             {
-                // Only instances of WelmeTixData.Forms2023._1099_MISC come through this cast as
+                // Only instances of FireFormData.Forms2023._1099_MISC come through this cast as
                 // non-null. Every selected item must be that class for ToFieldData to be reached.
-                var itemF = item as WelmeTixData.Forms2023._1099_MISC;
+                var itemF = item as FireFormData.Forms2023._1099_MISC;
                 var formItem = itemF.ToFieldData();
                 formsFiledData.Add(formItem);
             }
 
-            // The Copy kind selects one recipient per page. Any other kind packs recipients
+            // The SingleRecipient kind selects one recipient per page. Any other kind packs recipients
             // FORMS_PER_PAGE to a page.
-            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.Copy, parameters.DefaultData);
+            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
             // GetManifestResourceStream returns null when no embedded resource has this name.
             Stream fileStream = assembly.GetManifestResourceStream(RESOURCE_NAME);
 
-            // The last argument is true only when the print type is output to file.
-            Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.OutputToFile);
+            // The last argument is true only when the print type is Preprinted.
+            Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.Preprinted);
 
             foreach (var page in formsFiledDataToPrint) gen.ApplyDataToPage(page);
 
@@ -109,18 +108,18 @@ namespace LanviLor.Forms2023
             var formsFiledData = new List<List<FieldData>>();
             foreach (var item in filtered)
             {
-                // As in PrintToPDF, items must be WelmeTixData.Forms2023._1099_MISC for ToFieldData
+                // As in PrintToPDF, items must be FireFormData.Forms2023._1099_MISC for ToFieldData
                 // to be reached.
-                var itemF = item as WelmeTixData.Forms2023._1099_MISC;
+                var itemF = item as FireFormData.Forms2023._1099_MISC;
                 var formItem = itemF.ToFieldData();
                 formsFiledData.Add(formItem);
             }
 
             // The page layout is identical to PrintToPDF. Only the output path differs.
-            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.Copy, parameters.DefaultData);
+            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
             Stream fileStream = assembly.GetManifestResourceStream(RESOURCE_NAME);
-            Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.OutputToFile);
+            Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.Preprinted);
 
             foreach (var page in formsFiledDataToPrint) gen.ApplyDataToPage(page);
 
@@ -143,7 +142,7 @@ namespace LanviLor.Forms2023
         /// <returns> returns list of fieldData list</returns>
         private List<List<FieldData>> FillFormsData(List<List<FieldData>> data, int numberOfFormsPerPage, bool sameRecipientPerPage, List<FieldData> defaultData)
         {
-            // Builds one field list per output page. For the Copy kind, each recipient gets its
+            // Builds one field list per output page. For the SingleRecipient kind, each recipient gets its
             // own page with its form repeated in every slot. Otherwise, recipients fill the slots
             // in order, numberOfFormsPerPage to a page.
             var output = new List<List<FieldData>>();
@@ -274,17 +273,17 @@ namespace LanviLor.Forms2023
 
             foreach (var item in filtered)
             {
-                // Items must be WelmeTixData.Forms2023._1099_MISC for ToFieldData to be reached.
-                var itemF = item as WelmeTixData.Forms2023._1099_MISC;
+                // Items must be FireFormData.Forms2023._1099_MISC for ToFieldData to be reached.
+                var itemF = item as FireFormData.Forms2023._1099_MISC;
                 var formItem = itemF.ToFieldData();
                 formsFiledData.Add(formItem);
             }
 
-            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.Copy, parameters.DefaultData);
+            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
             Stream fileStream = assembly.GetManifestResourceStream(RESOURCE_NAME);
 
-            Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.OutputToFile);
+            Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.Preprinted);
 
             foreach (var page in formsFiledDataToPrint) gen.ApplyDataToPage(page);
 
@@ -318,15 +317,15 @@ namespace LanviLor.Forms2023
             var formsFiledData = new List<List<FieldData>>();
             foreach (var item in filtered)
             {
-                var itemF = item as WelmeTixData.Forms2023._1099_MISC;
+                var itemF = item as FireFormData.Forms2023._1099_MISC;
                 var formItem = itemF.ToFieldData();
                 formsFiledData.Add(formItem);
             }
 
-            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.Copy, parameters.DefaultData);
+            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
             Stream fileStream = assembly.GetManifestResourceStream(RESOURCE_NAME);
-            Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.OutputToFile);
+            Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.Preprinted);
 
             foreach (var page in formsFiledDataToPrint) gen.ApplyDataToPage(page);
 
@@ -348,7 +347,7 @@ namespace LanviLor.Forms2023
         /// <returns> returns list of fieldData list</returns>
         private List<List<FieldData>> FillFormsData(List<List<FieldData>> data, int numberOfFormsPerPage, bool sameRecipientPerPage, List<FieldData> defaultData)
         {
-            // Same page building as in Print_5110_LMA_1099MISC_2023_CopyA_Output. The Copy kind
+            // Same page building as in Print_5110_LMA_1099MISC_2023_CopyA_Output. The SingleRecipient kind
             // repeats one recipient in both slots. Otherwise, two recipients share a page and a
             // trailing odd one gets a page alone.
             var output = new List<List<FieldData>>();
@@ -451,15 +450,15 @@ namespace LanviLor.Forms2023
             var formsFiledData = new List<List<FieldData>>();
             foreach (var item in filtered)
             {
-                // Items must be WelmeTixData.Forms2023._1099_MISC for ToFieldData to be reached.
-                var itemF = item as WelmeTixData.Forms2023._1099_MISC;
+                // Items must be FireFormData.Forms2023._1099_MISC for ToFieldData to be reached.
+                var itemF = item as FireFormData.Forms2023._1099_MISC;
                 var formItem = itemF.ToFieldData();
                 formsFiledData.Add(formItem);
             }
-            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.Copy, parameters.DefaultData);
+            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
             Stream fileStream = assembly.GetManifestResourceStream(RESOURCE_NAME);
-            Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.OutputToFile);
+            Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.Preprinted);
             foreach (var page in formsFiledDataToPrint) gen.ApplyDataToPage(page);
             //scale file save and generation
             var tempFileName = System.IO.Path.GetTempFileName();
@@ -480,14 +479,14 @@ namespace LanviLor.Forms2023
             var formsFiledData = new List<List<FieldData>>();
             foreach (var item in filtered)
             {
-                var itemF = item as WelmeTixData.Forms2023._1099_MISC;
+                var itemF = item as FireFormData.Forms2023._1099_MISC;
                 var formItem = itemF.ToFieldData();
                 formsFiledData.Add(formItem);
             }
-            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.Copy, parameters.DefaultData);
+            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
             Stream fileStream = assembly.GetManifestResourceStream(RESOURCE_NAME);
-            Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.OutputToFile);
+            Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.Preprinted);
             foreach (var page in formsFiledDataToPrint) gen.ApplyDataToPage(page);
             //scale file save and generation 
             List<System.String> pdfFiles = gen.SaveToFiles();
@@ -592,15 +591,15 @@ namespace LanviLor.Forms2023
             var formsFiledData = new List<List<FieldData>>();
             foreach (var item in filtered)
             {
-                // Items must be WelmeTixData.Forms2023._1099_MISC for ToFieldData to be reached.
-                var itemF = item as WelmeTixData.Forms2023._1099_MISC;
+                // Items must be FireFormData.Forms2023._1099_MISC for ToFieldData to be reached.
+                var itemF = item as FireFormData.Forms2023._1099_MISC;
                 var formItem = itemF.ToFieldData();
                 formsFiledData.Add(formItem);
             }
-            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.Copy, parameters.DefaultData);
+            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
             Stream fileStream = assembly.GetManifestResourceStream(RESOURCE_NAME);
-            Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.OutputToFile);
+            Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.Preprinted);
             foreach (var page in formsFiledDataToPrint) gen.ApplyDataToPage(page);
             //scale file save and generation
             var tempFileName = System.IO.Path.GetTempFileName();
@@ -621,14 +620,14 @@ namespace LanviLor.Forms2023
             var formsFiledData = new List<List<FieldData>>();
             foreach (var item in filtered)
             {
-                var itemF = item as WelmeTixData.Forms2023._1099_MISC;
+                var itemF = item as FireFormData.Forms2023._1099_MISC;
                 var formItem = itemF.ToFieldData();
                 formsFiledData.Add(formItem);
             }
-            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.Copy, parameters.DefaultData);
+            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
             Stream fileStream = assembly.GetManifestResourceStream(RESOURCE_NAME);
-            Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.OutputToFile);
+            Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.Preprinted);
             foreach (var page in formsFiledDataToPrint) gen.ApplyDataToPage(page);
             //scale file save and generation 
             List<System.String> pdfFiles = gen.SaveToFiles();
@@ -637,7 +636,7 @@ namespace LanviLor.Forms2023
             render.PrintPdf();
         }
         /// <summary>
-        /// With one slot per page, both branches give one page per form. The Copy branch adds the
+        /// With one slot per page, both branches give one page per form. The SingleRecipient branch adds the
         /// full default list, while the other adds only defaults whose name ends in 1.
         /// </summary>
         private List<List<FieldData>> FillFormsData(List<List<FieldData>> data, int numberOfFormsPerPage, bool sameRecipientPerPage, List<FieldData> defaultData)
