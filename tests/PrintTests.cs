@@ -20,7 +20,7 @@ namespace LanviLor.Forms2023.Tests
     {
         private const string Layout = "5111_LMB-1099MISC-2023_Output.pdf";
 
-        private static readonly string Output = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+        private static readonly string Output = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
 
         /// <summary>
         /// Prints and waits for cups-pdf to write one PDF a page; gives their paths in job order.
