@@ -35,8 +35,7 @@ namespace LanviLor.Forms2023
             // Keeps items whose runtime type implements I_1099_MISC, in input order. Anything else
             // is dropped without error.
             var type = typeof(I_1099_MISC);
-            var filtered = objects.Where(q => type.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q);
-            return filtered.ToList();
+            return objects.Where(q => type.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q).ToList();
         }
 
         /// <summary>
@@ -59,8 +58,7 @@ namespace LanviLor.Forms2023
                 // Only instances of FireFormData.Forms2023._1099_MISC come through this cast as
                 // non-null. Every selected item must be that class for ToFieldData to be reached.
                 var itemF = item as FireFormData.Forms2023._1099_MISC;
-                var formItem = itemF.ToFieldData();
-                formsFiledData.Add(formItem);
+                formsFiledData.Add(itemF.ToFieldData());
             }
 
             // The SingleRecipient kind selects one recipient per page. Any other kind packs recipients
@@ -111,8 +109,7 @@ namespace LanviLor.Forms2023
                 // As in PrintToPDF, items must be FireFormData.Forms2023._1099_MISC for ToFieldData
                 // to be reached.
                 var itemF = item as FireFormData.Forms2023._1099_MISC;
-                var formItem = itemF.ToFieldData();
-                formsFiledData.Add(formItem);
+                formsFiledData.Add(itemF.ToFieldData());
             }
 
             // The page layout is identical to PrintToPDF. Only the output path differs.
@@ -253,8 +250,7 @@ namespace LanviLor.Forms2023
         public List<I_1099_MISC> ExtractOperableItems(List<object> objects)
         {
             var type = typeof(I_1099_MISC);
-            var filtered = objects.Where(q => type.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q);
-            return filtered.ToList();
+            return objects.Where(q => type.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q).ToList();
         }
 
         /// <summary>
@@ -275,8 +271,7 @@ namespace LanviLor.Forms2023
             {
                 // Items must be FireFormData.Forms2023._1099_MISC for ToFieldData to be reached.
                 var itemF = item as FireFormData.Forms2023._1099_MISC;
-                var formItem = itemF.ToFieldData();
-                formsFiledData.Add(formItem);
+                formsFiledData.Add(itemF.ToFieldData());
             }
 
             var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
@@ -318,8 +313,7 @@ namespace LanviLor.Forms2023
             foreach (var item in filtered)
             {
                 var itemF = item as FireFormData.Forms2023._1099_MISC;
-                var formItem = itemF.ToFieldData();
-                formsFiledData.Add(formItem);
+                formsFiledData.Add(itemF.ToFieldData());
             }
 
             var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
@@ -440,8 +434,7 @@ namespace LanviLor.Forms2023
         public List<I_1099_MISC> ExtractOperableItems(List<object> objects)
         {
             var type = typeof(I_1099_MISC);
-            var filtered = objects.Where(q => type.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q);
-            return filtered.ToList();
+            return objects.Where(q => type.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q).ToList();
         }
         public Stream PrintToPDF(List<object> forms, PrintParameters parameters)
         {
@@ -452,8 +445,7 @@ namespace LanviLor.Forms2023
             {
                 // Items must be FireFormData.Forms2023._1099_MISC for ToFieldData to be reached.
                 var itemF = item as FireFormData.Forms2023._1099_MISC;
-                var formItem = itemF.ToFieldData();
-                formsFiledData.Add(formItem);
+                formsFiledData.Add(itemF.ToFieldData());
             }
             var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
@@ -480,8 +472,7 @@ namespace LanviLor.Forms2023
             foreach (var item in filtered)
             {
                 var itemF = item as FireFormData.Forms2023._1099_MISC;
-                var formItem = itemF.ToFieldData();
-                formsFiledData.Add(formItem);
+                formsFiledData.Add(itemF.ToFieldData());
             }
             var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
@@ -580,8 +571,7 @@ namespace LanviLor.Forms2023
         public List<I_1099_MISC> ExtractOperableItems(List<object> objects)
         {
             var type = typeof(I_1099_MISC);
-            var filtered = objects.Where(q => type.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q);
-            return filtered.ToList();
+            return objects.Where(q => type.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q).ToList();
         }
         public Stream PrintToPDF(List<object> forms, PrintParameters parameters)
         {
@@ -593,8 +583,7 @@ namespace LanviLor.Forms2023
             {
                 // Items must be FireFormData.Forms2023._1099_MISC for ToFieldData to be reached.
                 var itemF = item as FireFormData.Forms2023._1099_MISC;
-                var formItem = itemF.ToFieldData();
-                formsFiledData.Add(formItem);
+                formsFiledData.Add(itemF.ToFieldData());
             }
             var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
@@ -621,8 +610,7 @@ namespace LanviLor.Forms2023
             foreach (var item in filtered)
             {
                 var itemF = item as FireFormData.Forms2023._1099_MISC;
-                var formItem = itemF.ToFieldData();
-                formsFiledData.Add(formItem);
+                formsFiledData.Add(itemF.ToFieldData());
             }
             var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();

@@ -31,9 +31,7 @@ namespace LanviLor.Forms2023
     {
       Type printable_t = typeof(I_1099_MISC);
 
-      List<I_1099_MISC> lst = objects.Where(q => printable_t.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q).ToList();
-
-      return lst;
+      return objects.Where(q => printable_t.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q).ToList();
     }
 
     public Stream PrintToPDF(List<object> forms, PrintParameters parameters)
@@ -52,8 +50,7 @@ namespace LanviLor.Forms2023
         // Every item must be the concrete _1099_MISC data class. An item that only implements the
         // interface becomes null here, and ToFieldData then throws a NullReferenceException.
         FireFormData.Forms2023._1099_MISC item_ = item as FireFormData.Forms2023._1099_MISC;
-        List<FieldData> data_ = item_.ToFieldData();
-        all_data.Add(data_);
+        all_data.Add(item_.ToFieldData());
       }
 
       // SingleRecipient repeats each record in every slot of its page. Any other kind packs
@@ -96,8 +93,7 @@ namespace LanviLor.Forms2023
       foreach (I_1099_MISC item in op_items)
       {
         FireFormData.Forms2023._1099_MISC item_ = item as FireFormData.Forms2023._1099_MISC;
-        List<FieldData> data_ = item_.ToFieldData();
-        all_data.Add(data_);
+        all_data.Add(item_.ToFieldData());
       }
 
       List<List<FieldData>> filled_data = FillFormsData(all_data, FORMS_PER_PAGE, (parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient), parameters.DefaultData);
@@ -215,9 +211,7 @@ namespace LanviLor.Forms2023
         {
             Type printable_t = typeof(I_1099_MISC);
 
-            List<I_1099_MISC> lst = objects.Where(q => printable_t.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q).ToList();
-
-            return lst;
+            return objects.Where(q => printable_t.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q).ToList();
         }
 
         public Stream PrintToPDF(List<object> forms, PrintParameters parameters)
@@ -235,8 +229,7 @@ namespace LanviLor.Forms2023
                 // As with the front layout, a non-null item of another class implementing
                 // I_1099_MISC ends in a NullReferenceException on the next line.
                 FireFormData.Forms2023._1099_MISC item_ = item as FireFormData.Forms2023._1099_MISC;
-                List<FieldData> data_ = item_.ToFieldData();
-                all_data.Add(data_);
+                all_data.Add(item_.ToFieldData());
             }
 
             List<List<FieldData>> filled_data = FillFormsData(all_data, FORMS_PER_PAGE, (parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient), parameters.DefaultData);
@@ -276,8 +269,7 @@ namespace LanviLor.Forms2023
             foreach (I_1099_MISC item in op_items)
             {
                 FireFormData.Forms2023._1099_MISC item_ = item as FireFormData.Forms2023._1099_MISC;
-                List<FieldData> data_ = item_.ToFieldData();
-                all_data.Add(data_);
+                all_data.Add(item_.ToFieldData());
             }
 
             List<List<FieldData>> filled_data = FillFormsData(all_data, FORMS_PER_PAGE, (parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient), parameters.DefaultData);
@@ -380,9 +372,7 @@ namespace LanviLor.Forms2023
         {
             Type printable_t = typeof(I_1099_MISC);
 
-            List<I_1099_MISC> lst = objects.Where(q => printable_t.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q).ToList();
-
-            return lst;
+            return objects.Where(q => printable_t.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q).ToList();
         }
 
         public Stream PrintToPDF(List<object> forms, PrintParameters parameters)
@@ -398,8 +388,7 @@ namespace LanviLor.Forms2023
             foreach (I_1099_MISC item in op_items)
             {
                 FireFormData.Forms2023._1099_MISC item_ = item as FireFormData.Forms2023._1099_MISC;
-                List<FieldData> data_ = item_.ToFieldData();
-                all_data.Add(data_);
+                all_data.Add(item_.ToFieldData());
             }
 
             // For SingleRecipient, each record fills both slots of its own page. Otherwise two
@@ -439,8 +428,7 @@ namespace LanviLor.Forms2023
             foreach (I_1099_MISC item in op_items)
             {
                 FireFormData.Forms2023._1099_MISC item_ = item as FireFormData.Forms2023._1099_MISC;
-                List<FieldData> data_ = item_.ToFieldData();
-                all_data.Add(data_);
+                all_data.Add(item_.ToFieldData());
             }
 
             List<List<FieldData>> filled_data = FillFormsData(all_data, FORMS_PER_PAGE, (parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient), parameters.DefaultData);
@@ -550,9 +538,7 @@ namespace LanviLor.Forms2023
         {
             Type printable_t = typeof(I_1099_MISC);
 
-            List<I_1099_MISC> lst = objects.Where(q => printable_t.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q).ToList();
-
-            return lst;
+            return objects.Where(q => printable_t.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q).ToList();
         }
 
         public Stream PrintToPDF(List<object> forms, PrintParameters parameters)
@@ -568,8 +554,7 @@ namespace LanviLor.Forms2023
             foreach (I_1099_MISC item in op_items)
             {
                 FireFormData.Forms2023._1099_MISC item_ = item as FireFormData.Forms2023._1099_MISC;
-                List<FieldData> data_ = item_.ToFieldData();
-                all_data.Add(data_);
+                all_data.Add(item_.ToFieldData());
             }
 
             // With two slots, SingleRecipient prints each record twice on its page. Otherwise
@@ -609,8 +594,7 @@ namespace LanviLor.Forms2023
             foreach (I_1099_MISC item in op_items)
             {
                 FireFormData.Forms2023._1099_MISC item_ = item as FireFormData.Forms2023._1099_MISC;
-                List<FieldData> data_ = item_.ToFieldData();
-                all_data.Add(data_);
+                all_data.Add(item_.ToFieldData());
             }
 
             List<List<FieldData>> filled_data = FillFormsData(all_data, FORMS_PER_PAGE, (parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient), parameters.DefaultData);
