@@ -57,8 +57,8 @@ namespace LanviLor.Forms2023
             {
                 // Only instances of FireFormData.Forms2023._1099_MISC come through this cast as
                 // non-null. Every selected item must be that class for ToFieldData to be reached.
-                var itemF = item as FireFormData.Forms2023._1099_MISC;
-                formsFiledData.Add(itemF.ToFieldData());
+                var form = item as FireFormData.Forms2023._1099_MISC;
+                formsFiledData.Add(form.ToFieldData());
             }
 
             // The SingleRecipient kind selects one recipient per page. Any other kind packs recipients
@@ -108,8 +108,8 @@ namespace LanviLor.Forms2023
             {
                 // As in PrintToPDF, items must be FireFormData.Forms2023._1099_MISC for ToFieldData
                 // to be reached.
-                var itemF = item as FireFormData.Forms2023._1099_MISC;
-                formsFiledData.Add(itemF.ToFieldData());
+                var form = item as FireFormData.Forms2023._1099_MISC;
+                formsFiledData.Add(form.ToFieldData());
             }
 
             // The page layout is identical to PrintToPDF. Only the output path differs.
@@ -270,8 +270,8 @@ namespace LanviLor.Forms2023
             foreach (var item in filtered)
             {
                 // Items must be FireFormData.Forms2023._1099_MISC for ToFieldData to be reached.
-                var itemF = item as FireFormData.Forms2023._1099_MISC;
-                formsFiledData.Add(itemF.ToFieldData());
+                var form = item as FireFormData.Forms2023._1099_MISC;
+                formsFiledData.Add(form.ToFieldData());
             }
 
             var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
@@ -312,8 +312,8 @@ namespace LanviLor.Forms2023
             var formsFiledData = new List<List<FieldData>>();
             foreach (var item in filtered)
             {
-                var itemF = item as FireFormData.Forms2023._1099_MISC;
-                formsFiledData.Add(itemF.ToFieldData());
+                var form = item as FireFormData.Forms2023._1099_MISC;
+                formsFiledData.Add(form.ToFieldData());
             }
 
             var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
@@ -444,8 +444,8 @@ namespace LanviLor.Forms2023
             foreach (var item in filtered)
             {
                 // Items must be FireFormData.Forms2023._1099_MISC for ToFieldData to be reached.
-                var itemF = item as FireFormData.Forms2023._1099_MISC;
-                formsFiledData.Add(itemF.ToFieldData());
+                var form = item as FireFormData.Forms2023._1099_MISC;
+                formsFiledData.Add(form.ToFieldData());
             }
             var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
@@ -471,8 +471,8 @@ namespace LanviLor.Forms2023
             var formsFiledData = new List<List<FieldData>>();
             foreach (var item in filtered)
             {
-                var itemF = item as FireFormData.Forms2023._1099_MISC;
-                formsFiledData.Add(itemF.ToFieldData());
+                var form = item as FireFormData.Forms2023._1099_MISC;
+                formsFiledData.Add(form.ToFieldData());
             }
             var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
@@ -582,8 +582,8 @@ namespace LanviLor.Forms2023
             foreach (var item in filtered)
             {
                 // Items must be FireFormData.Forms2023._1099_MISC for ToFieldData to be reached.
-                var itemF = item as FireFormData.Forms2023._1099_MISC;
-                formsFiledData.Add(itemF.ToFieldData());
+                var form = item as FireFormData.Forms2023._1099_MISC;
+                formsFiledData.Add(form.ToFieldData());
             }
             var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
@@ -609,8 +609,8 @@ namespace LanviLor.Forms2023
             var formsFiledData = new List<List<FieldData>>();
             foreach (var item in filtered)
             {
-                var itemF = item as FireFormData.Forms2023._1099_MISC;
-                formsFiledData.Add(itemF.ToFieldData());
+                var form = item as FireFormData.Forms2023._1099_MISC;
+                formsFiledData.Add(form.ToFieldData());
             }
             var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();

@@ -29,9 +29,9 @@ namespace LanviLor.Forms2023
     /// </summary>
     public List<I_1099_MISC> ExtractOperableItems(List<object> objects)
     {
-      Type printable_t = typeof(I_1099_MISC);
+      Type type = typeof(I_1099_MISC);
 
-      return objects.Where(q => printable_t.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q).ToList();
+      return objects.Where(q => type.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q).ToList();
     }
 
     public Stream PrintToPDF(List<object> forms, PrintParameters parameters)
@@ -49,8 +49,8 @@ namespace LanviLor.Forms2023
       {
         // Every item must be the concrete _1099_MISC data class. An item that only implements the
         // interface becomes null here, and ToFieldData then throws a NullReferenceException.
-        FireFormData.Forms2023._1099_MISC item_ = item as FireFormData.Forms2023._1099_MISC;
-        all_data.Add(item_.ToFieldData());
+        FireFormData.Forms2023._1099_MISC form = item as FireFormData.Forms2023._1099_MISC;
+        all_data.Add(form.ToFieldData());
       }
 
       // SingleRecipient repeats each record in every slot of its page. Any other kind packs
@@ -71,14 +71,14 @@ namespace LanviLor.Forms2023
       string out_path = Path.GetTempFileName();
       generator.Save(out_path);
 
-      MemoryStream m_out = new MemoryStream(File.ReadAllBytes(out_path));
+      MemoryStream memoryStream = new MemoryStream(File.ReadAllBytes(out_path));
 
       // Callers read the returned stream from the start.
-      m_out.Position = 0;
+      memoryStream.Position = 0;
 
       File.Delete(out_path);
 
-      return m_out;
+      return memoryStream;
     }
     public void Print(List<object> forms, PrintParameters parameters)
     {
@@ -92,8 +92,8 @@ namespace LanviLor.Forms2023
 
       foreach (I_1099_MISC item in op_items)
       {
-        FireFormData.Forms2023._1099_MISC item_ = item as FireFormData.Forms2023._1099_MISC;
-        all_data.Add(item_.ToFieldData());
+        FireFormData.Forms2023._1099_MISC form = item as FireFormData.Forms2023._1099_MISC;
+        all_data.Add(form.ToFieldData());
       }
 
       List<List<FieldData>> filled_data = FillFormsData(all_data, FORMS_PER_PAGE, (parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient), parameters.DefaultData);
@@ -209,9 +209,9 @@ namespace LanviLor.Forms2023
 
         public List<I_1099_MISC> ExtractOperableItems(List<object> objects)
         {
-            Type printable_t = typeof(I_1099_MISC);
+            Type type = typeof(I_1099_MISC);
 
-            return objects.Where(q => printable_t.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q).ToList();
+            return objects.Where(q => type.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q).ToList();
         }
 
         public Stream PrintToPDF(List<object> forms, PrintParameters parameters)
@@ -228,8 +228,8 @@ namespace LanviLor.Forms2023
             {
                 // As with the front layout, a non-null item of another class implementing
                 // I_1099_MISC ends in a NullReferenceException on the next line.
-                FireFormData.Forms2023._1099_MISC item_ = item as FireFormData.Forms2023._1099_MISC;
-                all_data.Add(item_.ToFieldData());
+                FireFormData.Forms2023._1099_MISC form = item as FireFormData.Forms2023._1099_MISC;
+                all_data.Add(form.ToFieldData());
             }
 
             List<List<FieldData>> filled_data = FillFormsData(all_data, FORMS_PER_PAGE, (parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient), parameters.DefaultData);
@@ -248,13 +248,13 @@ namespace LanviLor.Forms2023
             string out_path = Path.GetTempFileName();
             generator.Save(out_path);
 
-            MemoryStream m_out = new MemoryStream(File.ReadAllBytes(out_path));
+            MemoryStream memoryStream = new MemoryStream(File.ReadAllBytes(out_path));
 
-            m_out.Position = 0;
+            memoryStream.Position = 0;
 
             File.Delete(out_path);
 
-            return m_out;
+            return memoryStream;
         }
         public void Print(List<object> forms, PrintParameters parameters)
         {
@@ -268,8 +268,8 @@ namespace LanviLor.Forms2023
 
             foreach (I_1099_MISC item in op_items)
             {
-                FireFormData.Forms2023._1099_MISC item_ = item as FireFormData.Forms2023._1099_MISC;
-                all_data.Add(item_.ToFieldData());
+                FireFormData.Forms2023._1099_MISC form = item as FireFormData.Forms2023._1099_MISC;
+                all_data.Add(form.ToFieldData());
             }
 
             List<List<FieldData>> filled_data = FillFormsData(all_data, FORMS_PER_PAGE, (parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient), parameters.DefaultData);
@@ -370,9 +370,9 @@ namespace LanviLor.Forms2023
 
         public List<I_1099_MISC> ExtractOperableItems(List<object> objects)
         {
-            Type printable_t = typeof(I_1099_MISC);
+            Type type = typeof(I_1099_MISC);
 
-            return objects.Where(q => printable_t.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q).ToList();
+            return objects.Where(q => type.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q).ToList();
         }
 
         public Stream PrintToPDF(List<object> forms, PrintParameters parameters)
@@ -387,8 +387,8 @@ namespace LanviLor.Forms2023
 
             foreach (I_1099_MISC item in op_items)
             {
-                FireFormData.Forms2023._1099_MISC item_ = item as FireFormData.Forms2023._1099_MISC;
-                all_data.Add(item_.ToFieldData());
+                FireFormData.Forms2023._1099_MISC form = item as FireFormData.Forms2023._1099_MISC;
+                all_data.Add(form.ToFieldData());
             }
 
             // For SingleRecipient, each record fills both slots of its own page. Otherwise two
@@ -407,13 +407,13 @@ namespace LanviLor.Forms2023
             string out_path = Path.GetTempFileName();
             generator.Save(out_path);
 
-            MemoryStream m_out = new MemoryStream(File.ReadAllBytes(out_path));
+            MemoryStream memoryStream = new MemoryStream(File.ReadAllBytes(out_path));
 
-            m_out.Position = 0;
+            memoryStream.Position = 0;
 
             File.Delete(out_path);
 
-            return m_out;
+            return memoryStream;
         }
         public void Print(List<object> forms, PrintParameters parameters)
         {
@@ -427,8 +427,8 @@ namespace LanviLor.Forms2023
 
             foreach (I_1099_MISC item in op_items)
             {
-                FireFormData.Forms2023._1099_MISC item_ = item as FireFormData.Forms2023._1099_MISC;
-                all_data.Add(item_.ToFieldData());
+                FireFormData.Forms2023._1099_MISC form = item as FireFormData.Forms2023._1099_MISC;
+                all_data.Add(form.ToFieldData());
             }
 
             List<List<FieldData>> filled_data = FillFormsData(all_data, FORMS_PER_PAGE, (parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient), parameters.DefaultData);
@@ -536,9 +536,9 @@ namespace LanviLor.Forms2023
 
         public List<I_1099_MISC> ExtractOperableItems(List<object> objects)
         {
-            Type printable_t = typeof(I_1099_MISC);
+            Type type = typeof(I_1099_MISC);
 
-            return objects.Where(q => printable_t.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q).ToList();
+            return objects.Where(q => type.IsAssignableFrom(q.GetType())).Select(q => (I_1099_MISC)q).ToList();
         }
 
         public Stream PrintToPDF(List<object> forms, PrintParameters parameters)
@@ -553,8 +553,8 @@ namespace LanviLor.Forms2023
 
             foreach (I_1099_MISC item in op_items)
             {
-                FireFormData.Forms2023._1099_MISC item_ = item as FireFormData.Forms2023._1099_MISC;
-                all_data.Add(item_.ToFieldData());
+                FireFormData.Forms2023._1099_MISC form = item as FireFormData.Forms2023._1099_MISC;
+                all_data.Add(form.ToFieldData());
             }
 
             // With two slots, SingleRecipient prints each record twice on its page. Otherwise
@@ -573,13 +573,13 @@ namespace LanviLor.Forms2023
             string out_path = Path.GetTempFileName();
             generator.Save(out_path);
 
-            MemoryStream m_out = new MemoryStream(File.ReadAllBytes(out_path));
+            MemoryStream memoryStream = new MemoryStream(File.ReadAllBytes(out_path));
 
-            m_out.Position = 0;
+            memoryStream.Position = 0;
 
             File.Delete(out_path);
 
-            return m_out;
+            return memoryStream;
         }
         public void Print(List<object> forms, PrintParameters parameters)
         {
@@ -593,8 +593,8 @@ namespace LanviLor.Forms2023
 
             foreach (I_1099_MISC item in op_items)
             {
-                FireFormData.Forms2023._1099_MISC item_ = item as FireFormData.Forms2023._1099_MISC;
-                all_data.Add(item_.ToFieldData());
+                FireFormData.Forms2023._1099_MISC form = item as FireFormData.Forms2023._1099_MISC;
+                all_data.Add(form.ToFieldData());
             }
 
             List<List<FieldData>> filled_data = FillFormsData(all_data, FORMS_PER_PAGE, (parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient), parameters.DefaultData);
