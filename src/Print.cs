@@ -51,19 +51,19 @@ namespace LanviLor.Forms2023
             // An empty selection raises here rather than yielding a document with no pages.
             if (filtered.Count == 0) throw new System.Exception("No printable forms found");
 
-            var formsFiledData = new List<List<FieldData>>();
+            var formsFieldData = new List<List<FieldData>>();
 
             foreach (var item in filtered)
             {
                 // Only instances of FireFormData.Forms2023._1099_MISC come through this cast as
                 // non-null. Every selected item must be that class for ToFieldData to be reached.
                 var form = item as FireFormData.Forms2023._1099_MISC;
-                formsFiledData.Add(form.ToFieldData());
+                formsFieldData.Add(form.ToFieldData());
             }
 
             // The SingleRecipient kind selects one recipient per page. Any other kind packs recipients
             // FORMS_PER_PAGE to a page.
-            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
+            var formsFieldDataToPrint = FillFormsData(formsFieldData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
             // GetManifestResourceStream returns null when no embedded resource has this name.
             Stream fileStream = assembly.GetManifestResourceStream(RESOURCE_NAME);
@@ -71,7 +71,7 @@ namespace LanviLor.Forms2023
             // The last argument is true only when the print type is Preprinted.
             Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.Preprinted);
 
-            foreach (var page in formsFiledDataToPrint) gen.ApplyDataToPage(page);
+            foreach (var page in formsFieldDataToPrint) gen.ApplyDataToPage(page);
 
             //scale file save and generation
             var tempFileName = System.IO.Path.GetTempFileName();
@@ -103,22 +103,22 @@ namespace LanviLor.Forms2023
             // qualifies.
             if (filtered.Count == 0) throw new System.Exception("No printable forms found");
 
-            var formsFiledData = new List<List<FieldData>>();
+            var formsFieldData = new List<List<FieldData>>();
             foreach (var item in filtered)
             {
                 // As in PrintToPDF, items must be FireFormData.Forms2023._1099_MISC for ToFieldData
                 // to be reached.
                 var form = item as FireFormData.Forms2023._1099_MISC;
-                formsFiledData.Add(form.ToFieldData());
+                formsFieldData.Add(form.ToFieldData());
             }
 
             // The page layout is identical to PrintToPDF. Only the output path differs.
-            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
+            var formsFieldDataToPrint = FillFormsData(formsFieldData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
             Stream fileStream = assembly.GetManifestResourceStream(RESOURCE_NAME);
             Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.Preprinted);
 
-            foreach (var page in formsFiledDataToPrint) gen.ApplyDataToPage(page);
+            foreach (var page in formsFieldDataToPrint) gen.ApplyDataToPage(page);
 
             //scale file save and generation 
             List<System.String> pdfFiles = gen.SaveToFiles();
@@ -265,22 +265,22 @@ namespace LanviLor.Forms2023
 
             if (filtered.Count == 0) throw new System.Exception("No printable forms found");
 
-            var formsFiledData = new List<List<FieldData>>();
+            var formsFieldData = new List<List<FieldData>>();
 
             foreach (var item in filtered)
             {
                 // Items must be FireFormData.Forms2023._1099_MISC for ToFieldData to be reached.
                 var form = item as FireFormData.Forms2023._1099_MISC;
-                formsFiledData.Add(form.ToFieldData());
+                formsFieldData.Add(form.ToFieldData());
             }
 
-            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
+            var formsFieldDataToPrint = FillFormsData(formsFieldData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
             Stream fileStream = assembly.GetManifestResourceStream(RESOURCE_NAME);
 
             Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.Preprinted);
 
-            foreach (var page in formsFiledDataToPrint) gen.ApplyDataToPage(page);
+            foreach (var page in formsFieldDataToPrint) gen.ApplyDataToPage(page);
 
             //scale file save and generation
             var tempFileName = System.IO.Path.GetTempFileName();
@@ -309,19 +309,19 @@ namespace LanviLor.Forms2023
 
             if (filtered.Count == 0) throw new System.Exception("No printable forms found");
 
-            var formsFiledData = new List<List<FieldData>>();
+            var formsFieldData = new List<List<FieldData>>();
             foreach (var item in filtered)
             {
                 var form = item as FireFormData.Forms2023._1099_MISC;
-                formsFiledData.Add(form.ToFieldData());
+                formsFieldData.Add(form.ToFieldData());
             }
 
-            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
+            var formsFieldDataToPrint = FillFormsData(formsFieldData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
             Stream fileStream = assembly.GetManifestResourceStream(RESOURCE_NAME);
             Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.Preprinted);
 
-            foreach (var page in formsFiledDataToPrint) gen.ApplyDataToPage(page);
+            foreach (var page in formsFieldDataToPrint) gen.ApplyDataToPage(page);
 
             //scale file save and generation 
             List<System.String> pdfFiles = gen.SaveToFiles();
@@ -440,18 +440,18 @@ namespace LanviLor.Forms2023
         {
             var filtered = ExtractOperableItems(forms);
             if (filtered.Count == 0) throw new System.Exception("No printable forms found");
-            var formsFiledData = new List<List<FieldData>>();
+            var formsFieldData = new List<List<FieldData>>();
             foreach (var item in filtered)
             {
                 // Items must be FireFormData.Forms2023._1099_MISC for ToFieldData to be reached.
                 var form = item as FireFormData.Forms2023._1099_MISC;
-                formsFiledData.Add(form.ToFieldData());
+                formsFieldData.Add(form.ToFieldData());
             }
-            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
+            var formsFieldDataToPrint = FillFormsData(formsFieldData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
             Stream fileStream = assembly.GetManifestResourceStream(RESOURCE_NAME);
             Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.Preprinted);
-            foreach (var page in formsFiledDataToPrint) gen.ApplyDataToPage(page);
+            foreach (var page in formsFieldDataToPrint) gen.ApplyDataToPage(page);
             //scale file save and generation
             var tempFileName = System.IO.Path.GetTempFileName();
             // GetTempFileName has already created the file. Save overwrites it with the document.
@@ -468,17 +468,17 @@ namespace LanviLor.Forms2023
             // filter item types
             var filtered = ExtractOperableItems(forms);
             if (filtered.Count == 0) throw new System.Exception("No printable forms found");
-            var formsFiledData = new List<List<FieldData>>();
+            var formsFieldData = new List<List<FieldData>>();
             foreach (var item in filtered)
             {
                 var form = item as FireFormData.Forms2023._1099_MISC;
-                formsFiledData.Add(form.ToFieldData());
+                formsFieldData.Add(form.ToFieldData());
             }
-            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
+            var formsFieldDataToPrint = FillFormsData(formsFieldData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
             Stream fileStream = assembly.GetManifestResourceStream(RESOURCE_NAME);
             Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.Preprinted);
-            foreach (var page in formsFiledDataToPrint) gen.ApplyDataToPage(page);
+            foreach (var page in formsFieldDataToPrint) gen.ApplyDataToPage(page);
             //scale file save and generation 
             List<System.String> pdfFiles = gen.SaveToFiles();
             // Prints the saved files with the preprinted-paper offsets applied.
@@ -578,18 +578,18 @@ namespace LanviLor.Forms2023
             var filtered = ExtractOperableItems(forms);
 
             if (filtered.Count == 0) throw new System.Exception("No printable forms found");
-            var formsFiledData = new List<List<FieldData>>();
+            var formsFieldData = new List<List<FieldData>>();
             foreach (var item in filtered)
             {
                 // Items must be FireFormData.Forms2023._1099_MISC for ToFieldData to be reached.
                 var form = item as FireFormData.Forms2023._1099_MISC;
-                formsFiledData.Add(form.ToFieldData());
+                formsFieldData.Add(form.ToFieldData());
             }
-            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
+            var formsFieldDataToPrint = FillFormsData(formsFieldData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
             Stream fileStream = assembly.GetManifestResourceStream(RESOURCE_NAME);
             Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.Preprinted);
-            foreach (var page in formsFiledDataToPrint) gen.ApplyDataToPage(page);
+            foreach (var page in formsFieldDataToPrint) gen.ApplyDataToPage(page);
             //scale file save and generation
             var tempFileName = System.IO.Path.GetTempFileName();
             // GetTempFileName has already created the file. Save overwrites it with the document.
@@ -606,17 +606,17 @@ namespace LanviLor.Forms2023
             // filter item types
             var filtered = ExtractOperableItems(forms);
             if (filtered.Count == 0) throw new System.Exception("No printable forms found");
-            var formsFiledData = new List<List<FieldData>>();
+            var formsFieldData = new List<List<FieldData>>();
             foreach (var item in filtered)
             {
                 var form = item as FireFormData.Forms2023._1099_MISC;
-                formsFiledData.Add(form.ToFieldData());
+                formsFieldData.Add(form.ToFieldData());
             }
-            var formsFiledDataToPrint = FillFormsData(formsFiledData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
+            var formsFieldDataToPrint = FillFormsData(formsFieldData, FORMS_PER_PAGE, parameters.FormKind == PrintParameters.FormKindEnum.SingleRecipient, parameters.DefaultData);
             var assembly = Assembly.GetExecutingAssembly();
             Stream fileStream = assembly.GetManifestResourceStream(RESOURCE_NAME);
             Generate gen = new Generate(fileStream, parameters.IsDraft, parameters.PrintType == PrintParameters.PrintTypeEnum.Preprinted);
-            foreach (var page in formsFiledDataToPrint) gen.ApplyDataToPage(page);
+            foreach (var page in formsFieldDataToPrint) gen.ApplyDataToPage(page);
             //scale file save and generation 
             List<System.String> pdfFiles = gen.SaveToFiles();
             // Prints the saved files with the preprinted-paper offsets applied.
